@@ -34,7 +34,7 @@ public class AnimationManager : MonoBehaviourSingleton<AnimationManager>
 	}
 
 	/// <summary>
-	/// When loop is false no tween is started at all, so the callback never fires.
+	/// When loop is false the object is scaled once, with the ease and the callback.
 	/// </summary>
 	public void ScaleTo(GameObject go, float endValue, float time, 
         Ease type, TweenCallback func, bool loop, int loops, LoopType loopType)
@@ -43,6 +43,10 @@ public class AnimationManager : MonoBehaviourSingleton<AnimationManager>
 		{
 			// A loops value of -1 repeats forever and OnComplete never fires.
 			go.transform.DOScale(endValue, time).SetEase(type).OnComplete(func).SetLoops(loops, loopType);
+		}
+		else
+		{
+			ScaleTo(go, endValue, time, type, func);
 		}
 	}
 }

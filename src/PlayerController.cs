@@ -395,13 +395,14 @@ public class PlayerController : MonoBehaviour
 	void OnPlayerDeath()
 	{
 		// This respawn only happens while the wave value is still strictly inside the loss limits,
-		// for example when touching a death volume. The game-over sequence below runs either way.
+		// for example when touching a death volume; otherwise the game-over sequence below runs.
 		if (isPlayingTutorial && Util.Between (wavesValue, lowerLossLimit, upperLossLimit)) {
 			Vector3 playerPosition = LastCheckpoint != null ? LastCheckpoint.position : startPosition;
 			// The respawn point is lifted one unit so the player doesn't appear inside the
 			// checkpoint or the ground.
 			playerPosition.y++;
 			xform.position = playerPosition;
+			return;
 		}
 
 		game_over.SetActive(true);
