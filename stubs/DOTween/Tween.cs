@@ -54,7 +54,12 @@ namespace DG.Tweening
 
         internal abstract bool Gone { get; }
 
-        internal abstract void Begin();
+        /// <summary>
+        /// Takes the start value, on the first frame the tween plays.
+        /// </summary>
+        internal virtual void Begin()
+        {
+        }
 
         /// <summary>
         /// Sets the tweened value at an eased fraction of one loop.
@@ -116,21 +121,13 @@ namespace DG.Tweening
         }
     }
 
-    public class Tweener : Tween
+    public abstract class Tweener : Tween
     {
         internal object target;
 
         internal override bool Gone
         {
             get { return target is UnityEngine.Object obj && !obj; }
-        }
-
-        internal override void Begin()
-        {
-        }
-
-        internal override void Apply(float fraction)
-        {
         }
     }
 
@@ -212,10 +209,6 @@ namespace DG.Tweening
         internal override bool Gone
         {
             get { return items.Any(item => item.tween.Gone); }
-        }
-
-        internal override void Begin()
-        {
         }
 
         /// <summary>
