@@ -63,10 +63,13 @@ namespace UnityEngine
                     components[i].Send("Awake");
                 }
             }
-            foreach (Component component in components.Where(c => !c.started && Runs(c)).ToList())
+            foreach (Component component in components.ToList())
             {
-                component.started = true;
-                component.Send("Start");
+                if (!component.started && Runs(component))
+                {
+                    component.started = true;
+                    component.Send("Start");
+                }
             }
             Contacts();
             Each("Update");
@@ -143,9 +146,9 @@ namespace UnityEngine
 
         private static void Each(string message)
         {
-            foreach (Component component in components.Where(c => c.started && Runs(c)).ToList())
+            foreach (Component component in components.ToList())
             {
-                if (Runs(component))
+                if (component.started && Runs(component))
                 {
                     component.Send(message);
                 }
