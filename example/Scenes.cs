@@ -57,9 +57,10 @@ public static class Scenes
             "checkpointTag", "Checkpoint", "deathVolumeTag", "DeathVolume", "exitTutorialTag", "ExitTutorial", "collectibleTag", "Collectible");
 
         GameObject background = Make("BackgroundController", null, 0, 0, typeof(BackgroundController));
-        background.GetComponent<BackgroundController>().calm = Layer("Calm", background, 0);
-        background.GetComponent<BackgroundController>().lucid = Layer("LucidLayer", background, 1);
-        background.GetComponent<BackgroundController>().nightmare = Layer("NightmareLayer", background, 0);
+        BackgroundController layers = background.GetComponent<BackgroundController>();
+        layers.calm = Layer("Calm", background, 0);
+        layers.lucid = Layer("LucidLayer", background, 1);
+        layers.nightmare = Layer("NightmareLayer", background, 0);
 
         Make("Filled", Make("Heart", null, -8, 4, typeof(RectTransform), typeof(HeartController)), 0, 0, typeof(RectTransform), typeof(Image));
         Make("Deeeeeead", Make("GameOver", null, 0, 0, typeof(RectTransform)), 0, 0, typeof(RectTransform), typeof(Image));
