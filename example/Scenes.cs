@@ -19,9 +19,11 @@ public static class Scenes
             Make(name, canvas, 0, 0, typeof(RectTransform), typeof(Image));
         }
         ((RectTransform)Make("Title", canvas, 0, 400, typeof(RectTransform)).transform).rect = new Rect { width = 400, height = 200 };
+        float y = 100;
         foreach (string name in new[] { "Play", "Options", "Credits", "Controllers", "Quit", "Back" })
         {
-            GameObject button = Make(name, canvas, 0, 0, typeof(RectTransform), typeof(ButtonController));
+            GameObject button = Make(name, canvas, 0, y, typeof(RectTransform), typeof(ButtonController));
+            y -= 100;
             button.tag = "MenuButtons";
             Make("Glow", button, 0, 0, typeof(RectTransform));
         }

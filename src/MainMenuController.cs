@@ -76,15 +76,15 @@ public class MainMenuController : MonoBehaviour
 		simmetricStartPositionX = simmetricStartPosition.x;
 
 		title.localPosition = startPosition;
-		play.localPosition = simmetricStartPosition;
+		play.localPosition = new Vector3 (simmetricStartPosition.x, play.localPosition.y);
 
-		options.localPosition = startPosition;
-		credits.localPosition = simmetricStartPosition;
+		options.localPosition = new Vector3 (startPosition.x, options.localPosition.y);
+		credits.localPosition = new Vector3 (simmetricStartPosition.x, credits.localPosition.y);
 
-		controllers.localPosition = startPosition;
-		quit.localPosition = simmetricStartPosition;
+		controllers.localPosition = new Vector3 (startPosition.x, controllers.localPosition.y);
+		quit.localPosition = new Vector3 (simmetricStartPosition.x, quit.localPosition.y);
 
-		back.localPosition = startPosition;
+		back.localPosition = new Vector3 (startPosition.x, back.localPosition.y);
 
 		// The controllers panel is switched on here but scaled to zero, so OnCompleteControllers
 		// can grow it without activating it first.

@@ -12,6 +12,9 @@ public class MenuTests
         Play.Open(0, "frames 1");
         Assert.Equal(1160, Play.Pos("Title").x);
         Assert.Equal(-1160, Play.Pos("Play").x);
+        // Each button keeps its own row, below the title's.
+        Assert.Equal(100, Play.Pos("Play").y);
+        Assert.Equal(-400, Play.Pos("Back").y);
         Play.Do("frames 199");
         foreach (string name in Buttons)
         {
