@@ -394,6 +394,12 @@ public class PlayerController : MonoBehaviour
 
 	void OnPlayerDeath()
 	{
+		// Once the game-over sign shows, the game is already over: a wave held at a loss limit, or
+		// a nightmare crate still touching, calls this every frame and must not start it again.
+		if (game_over.activeInHierarchy) {
+			return;
+		}
+
 		// This respawn only happens while the wave value is still strictly inside the loss limits,
 		// for example when touching a death volume; otherwise the game-over sequence below runs.
 		if (isPlayingTutorial && Util.Between (wavesValue, lowerLossLimit, upperLossLimit)) {

@@ -86,9 +86,10 @@ public class DeathTests
     {
         Play.Open(1, "frames 1");
         Play.Player.WavesValue = -5;
-        Play.Do("frames 1");
-        Assert.NotNull(GameObject.Find("Deeeeeead"));
-        Play.Do("frames 60");
+        Play.Do("frames 13");
+        // The wave stays at the limit, but the sign pops in once.
+        Assert.Equal(1, GameObject.Find("Deeeeeead").transform.localScale.x, 0.001);
+        Play.Do("frames 48");
         Assert.Equal(0, Host.Scene);
     }
 }
