@@ -51,7 +51,7 @@ public static class Scenes
             "movementAxis", "Horizontal", "movementSpeed", 6f,
             "jumpButton", "Jump", "jumpForceInDeepDream", 12f, "jumpForceInLucid", 8f, "jumpForceInNightmare", 4f, "jumpPlatformTag", "Platform",
             "grabButton", "Grab", "movableObjectTag", "Movable",
-            "waveIncreaseSpeed", 60f, "waveDecaySpeed", 0.1f, "increaseWavesButton", "WaveUp", "decreaseWavesButton", "WaveDown",
+            "waveIncreaseSpeed", 3f, "waveDecaySpeed", 0.1f, "increaseWavesButton", "WaveUp", "decreaseWavesButton", "WaveDown",
             "lowerLimit", -3f, "lowerLossLimit", -5f, "upperLimit", 3f, "upperLossLimit", 5f,
             "playerColorRenderer", player.GetComponent<SpriteRenderer>(), "colorTransitionDuration", 0.5f,
             "playerColorDeepSleep", new Color(0.3f, 0.4f, 1f), "playerColorDeepSleepToLucid", new Color(0.6f, 0.7f, 1f),

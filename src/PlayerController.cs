@@ -256,11 +256,11 @@ public class PlayerController : MonoBehaviour
 
 		// Waves buttons
 		float waveSpeedThisFrame = waveIncreaseSpeed * dt;
-		if (Input.GetButtonDown(increaseWavesButton))
+		if (Input.GetButton(increaseWavesButton))
 		{
 			waveSpeedThisFrame *= 1f;
 		}
-		else if (Input.GetButtonDown(decreaseWavesButton)) {
+		else if (Input.GetButton(decreaseWavesButton)) {
 			waveSpeedThisFrame *= -1f;
 		}
 		else

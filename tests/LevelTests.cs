@@ -52,14 +52,15 @@ public class LevelTests
     [Fact]
     public void TheWaveButtonsPickTheStateThatSetsColourAndJumpForce()
     {
-        Play.Open(1, "frames 1");
-        Play.Press("WaveUp", 5);
+        Play.Open(1, "frames 1; hold WaveUp; frames 105; release WaveUp");
         Assert.Equal(PlayerState.NIGHTMARE, Play.Player.State);
         Play.Do("frames 30; hold Jump; frames 1");
         Assert.Equal(0.1f, Play.Get<SpriteRenderer>("Player").color.g, 0.001);
         Assert.Equal(4, Play.Get<Rigidbody2D>("Player").velocity.y, 0.001);
         float wave = Play.Player.WavesValue;
-        Play.Press("WaveDown", 3);
+        Play.SetField(Play.Player, "waveDecaySpeed", 0f);
+        // Held for a second, the button moves the wave by its speed.
+        Play.Do("hold WaveDown; frames 60; release WaveDown");
         Assert.Equal(wave - 3, Play.Player.WavesValue, 0.1);
         Assert.Equal(PlayerState.LUCID_TO_NIGHTMARE, Play.Player.State);
     }

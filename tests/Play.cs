@@ -26,14 +26,6 @@ internal static class Play
         }
     }
 
-    internal static void Press(string button, int times)
-    {
-        for (int i = 0; i < times; i++)
-        {
-            Do("hold " + button + "; frames 1; release " + button + "; frames 1");
-        }
-    }
-
     /// <summary>
     /// What the commands write to the console.
     /// </summary>
