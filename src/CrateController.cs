@@ -60,11 +60,11 @@ public class CrateController : MonoBehaviour
     }
 
     /// <summary>
-    /// Collision can fire before FindPlayer has run; playerController would then be null here.
+    /// Collision can fire before FindPlayer has run; the contact then waits for the player to be found.
     /// </summary>
     private void OnCollisionStay2D(Collision2D other)
     {
-        if (other.transform.tag.Equals("Player"))
+        if (other.transform.tag.Equals("Player") && playerController != null)
         {
             switch (playerController.State)
             {

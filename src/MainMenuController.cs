@@ -165,10 +165,9 @@ public class MainMenuController : MonoBehaviour
 
 		s.Append (back.DOLocalMoveX(startPositionX, animation_time_fast));
 		foreach (Transform t in opened) {
-			// OnComplete is set on the whole sequence every time round the loop, and each call
-			// replaces the last, so at most the last opened entry is removed from the list. The
-			// list is not changed while the foreach runs over it.
-			s.Join (t.DOScaleY(0, animation_time_fast)).OnComplete(() => OnCompleteBack(t));
+			// Each panel leaves the list once its own collapse completes, after the foreach is done,
+			// so the list is not changed while the foreach runs over it.
+			s.Join (t.DOScaleY(0, animation_time_fast).OnComplete(() => OnCompleteBack(t)));
 		}
 
 		s.Append (title.DOLocalMoveX(0, animation_time_fast))

@@ -36,9 +36,8 @@ public class MonoBehaviourSingleton<T> : MonoBehaviour where T : MonoBehaviour
 
                 var go = new GameObject();
                 _instance = go.AddComponent<T>();
-                // The name is copied from the component, so the new object is named after its
-                // GameObject and not after the type T.
-                go.name = _instance.name;
+                // The new object is named after the type T, so it can be found by name.
+                go.name = typeof(T).Name;
                 go.transform.parent = container.transform;
             }
 

@@ -376,7 +376,9 @@ public class PlayerController : MonoBehaviour
             Destroy(other.gameObject);
             // The heart fill is the number of collectibles over 4, so the fourth pickup makes it
             // 1.
-            heart.StartFilling(CollectibleCount / 4.0f);
+            if (heart != null) {
+                heart.StartFilling(CollectibleCount / 4.0f);
+            }
         }
 	}
 		

@@ -168,7 +168,8 @@ namespace DG.Tweening
 
     /// <summary>
     /// A timeline of nested tweens that play only through it. Its timeline runs evenly unless an
-    /// ease is set; a nested tween keeps its own ease.
+    /// ease is set; a nested tween keeps its own ease, and its OnComplete runs as the timeline
+    /// passes its end.
     /// </summary>
     public sealed class Sequence : Tween
     {
@@ -225,6 +226,10 @@ namespace DG.Tweening
                 if (at <= high && at + tween.Duration() >= low)
                 {
                     tween.Goto(Math.Clamp(to - at, 0, tween.Duration()));
+                    if (position < at + tween.Duration() && to >= at + tween.Duration())
+                    {
+                        tween.onComplete?.Invoke();
+                    }
                 }
             }
             position = to;
