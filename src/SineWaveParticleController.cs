@@ -38,15 +38,15 @@ public class SineWaveParticleController : MonoBehaviour {
 
     float result = 0.0f;
     if (playerController != null) {
-      float upperLimit = playerController.UpperLossLimit;
-      float lowerLimit = playerController.LowerLossLimit;
+      float upperLossLimit = playerController.UpperLossLimit;
+      float lowerLossLimit = playerController.LowerLossLimit;
 
-      float range = upperLimit - lowerLimit;
-      // This is half the span, not the midpoint. Example: limits -10 and 10 give range 20 and
-      // center 10, so a wave of 0 gives (0+10)/20 = 0.5.
-      float center = range / 2.0f;
+      float range = upperLossLimit - lowerLossLimit;
+      // Example: limits -10 and 10 give range 20 and half range 10, so a wave of 0 gives
+      // (0+10)/20 = 0.5.
+      float halfRange = range / 2.0f;
 
-      float value = playerController.WavesValue + center;
+      float value = playerController.WavesValue + halfRange;
       // Multiplying by 100 and then dividing by 100 cancels out, leaving value / range.
       result = value * 100.0f / range / 100.0f;
     }
