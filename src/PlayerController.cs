@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections;
-using System.Collections.Generic;
 using DG.Tweening;
 
 public class PlayerController : MonoBehaviour
@@ -199,7 +198,6 @@ public class PlayerController : MonoBehaviour
 		if (Input.GetButton(grabButton) && canGrab)
 		{
 			RaycastHit2D[] forwardHit = Physics2D.RaycastAll(xform.position, xform.right, 1f);
-            HashSet<RaycastHit2D> hits = new HashSet<RaycastHit2D>();
 
 			var isCollidingForward = false;
 			var isCollidingBackward = false;
