@@ -26,14 +26,14 @@ public class CutsceneController : MonoBehaviour
 
         // Uses the second picture's colour with alpha zero for all later ones, so they also take
         // its tint.
-        Color aux = second.GetComponent<Image>().color;
+        Color hiddenColor = second.GetComponent<Image>().color;
 
-        aux.a = 0;
+        hiddenColor.a = 0;
 
-        second.GetComponent<Image>().color = aux;
+        second.GetComponent<Image>().color = hiddenColor;
         // First stays visible; the rest start hidden and appear in turn.
-        third.GetComponent<Image>().color = aux;
-        final.GetComponent<Image>().color = aux;
+        third.GetComponent<Image>().color = hiddenColor;
+        final.GetComponent<Image>().color = hiddenColor;
 
         OpenAnimation();
     }

@@ -122,15 +122,15 @@ public class PlayerController : MonoBehaviour
 
 		CollectibleCount = 0;
 
-		GameObject background_aux = GameObject.Find ("BackgroundController");
-		background = background_aux != null ? background_aux.GetComponent<BackgroundController>() : null;
+		GameObject backgroundObject = GameObject.Find ("BackgroundController");
+		background = backgroundObject != null ? backgroundObject.GetComponent<BackgroundController>() : null;
 
 		renderers = GetComponentsInChildren<SpriteRenderer> ();
 
 		actualJumpForce = jumpForceInLucid;
 
-		GameObject heart_aux = GameObject.Find ("Heart");
-		heart = heart_aux != null ? heart_aux.GetComponent<HeartController> () : null;
+		GameObject heartObject = GameObject.Find ("Heart");
+		heart = heartObject != null ? heartObject.GetComponent<HeartController> () : null;
 
 		game_over = GameObject.Find ("GameOver").transform.FindChild ("Deeeeeead").gameObject;
 		game_over.transform.localScale = Vector3.zero;
